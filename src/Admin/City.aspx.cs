@@ -175,7 +175,7 @@ public partial class Admin_City : System.Web.UI.Page
         else if (e.CommandName.Equals("r"))
         {
             int val = Convert.ToInt32(e.CommandArgument.ToString());
-            String pk_id = grd_city.DataKeys[val].Value.ToString();
+            String pk_id = grd_city.DataKeys[val].Values[1].ToString();
             deleteData(pk_id, "0");
             fillGrid(rbtnListType.SelectedValue);
             lbl_msg1.Text = "undo successfully";

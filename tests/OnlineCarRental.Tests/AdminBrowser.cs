@@ -134,13 +134,19 @@ public sealed class AdminBrowser
 
     private static string NameIn(string html, string id)
     {
-        var match = Regex.Match(html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(id) + ")\"");
+        var match = Regex.Match(html, "(?:name=\"|__doPostBack\\(&#39;)((?:[^\"&]*\\$)?" + Regex.Escape(id) + ")(?:\"|&#39;)");
         return match.Success ? match.Groups[1].Value : throw new InvalidOperationException("No control " + id);
     }
 
     // The grid row (innermost <tr>) that shows the given text.
     private string Row(string text) =>
         Regex.Matches(Html, "<tr[^>]*>((?!<tr).)*?</tr>", RegexOptions.Singleline).First(row => row.Value.Contains(text)).Value;
+
+    // The value of the text box whose id ends with the given id.
+    public string Value(string id) =>
+        WebUtility.HtmlDecode(Attr(Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(NameOf(id)) + "\"[^>]*>").Value, "value"));
+
+    public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
 
     // The text of a label or other element whose id ends with the given id.
     public string Text(string id)

@@ -21,6 +21,14 @@ public class LoginTests(SiteFixture site)
     }
 
     [Fact]
+    public async Task PageOpenedWithoutLoggingInRedirectsToLogIn()
+    {
+        var browser = new AdminBrowser();
+        await browser.Open("http://127.0.0.1:8080/Admin/State.aspx");
+        Assert.EndsWith("/Admin/AdminLogin.aspx", browser.Url.AbsolutePath);
+    }
+
+    [Fact]
     public async Task ForgottenPasswordIsMailedToAKnownEmail()
     {
         var browser = new AdminBrowser();

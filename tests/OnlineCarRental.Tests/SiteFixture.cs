@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
@@ -14,7 +15,7 @@ public sealed class SiteFixture : IDisposable
     public const string LoginUrl = "http://127.0.0.1:8080/Admin/AdminLogin.aspx";
     public const string AdminEmail = "admin@onlinecarrental.local";
     public const string AdminPassword = "admin123";
-    private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=onlinecarrental;User ID=carrental;Password=carrental";
+    private const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=onlinecarrental;User ID=carrental;Password=carrental;Allow User Variables=true";
 
     public string Root { get; }
     private readonly Process site;
@@ -66,6 +67,24 @@ public sealed class SiteFixture : IDisposable
             cmd.Parameters.AddWithValue("@p" + i, args[i]);
         }
         return Convert.ToString(cmd.ExecuteScalar());
+    }
+
+    // An active car with its own state, city, model, type and feature; returns their names by kind.
+    public Dictionary<string, string> AddCar(string plate)
+    {
+        var names = new Dictionary<string, string> { ["Plate"] = plate };
+        foreach (var kind in new[] { "State", "City", "Model", "Type", "Feature" })
+        {
+            names[kind] = kind + plate;
+        }
+        Scalar("insert into tblState (StateName) values (@p0); insert into tblCity (CityName, fkStateId) values (@p1, last_insert_id());"
+            + " set @city = last_insert_id(); insert into tblCarModel (ModelName) values (@p2); set @model = last_insert_id();"
+            + " insert into tblCarType (CarType) values (@p3); set @type = last_insert_id(); insert into tblFeature (Feature) values (@p4);"
+            + " set @feature = last_insert_id(); insert into tblCar (PlateNumber, FuelType, Color, Rent, KilometerDone, MileageCity, MileageHighway,"
+            + " FuelTankCapacity, ImageUrl, fkCityId, fkModelId, fkCarTypeId) values (@p5, 'Petrol', 'Red', 1500, '100', '12', '15', '40', '~/images/car/none.jpg', @city, @model, @type);"
+            + " insert into tblCarFeatureDetail (fkCarId, fkFeatureId) values (last_insert_id(), @feature)",
+            names["State"], names["City"], names["Model"], names["Type"], names["Feature"], plate);
+        return names;
     }
 
     public void Dispose()
