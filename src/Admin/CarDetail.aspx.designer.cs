@@ -33,7 +33,7 @@ public partial class Admin_CarDetail
     protected global::System.Web.UI.WebControls.FileUpload img_uploader;
     protected global::System.Web.UI.WebControls.Button btn_save;
     protected global::System.Web.UI.WebControls.Button btn_cancel;
-    protected global::System.Web.UI.WebControls.Label lbl_msg;
     protected global::System.Web.UI.WebControls.Panel Panel2;
+    protected global::System.Web.UI.WebControls.Label lbl_msg;
     protected global::System.Web.UI.UpdatePanel UpdatePanel1;
 }

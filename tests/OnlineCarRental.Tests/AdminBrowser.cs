@@ -58,6 +58,15 @@ public sealed class AdminBrowser
 
     public AdminBrowser Check(string rowText, string id = "chk") => Set(NameIn(Row(rowText), id), "on");
 
+    // Ticks (or unticks) the box of a check box list labelled with the given text.
+    public AdminBrowser Tick(string label, bool ticked = true)
+    {
+        var id = Regex.Match(Html, "<label for=\"([^\"]*)\">" + Regex.Escape(label) + "</label>").Groups[1].Value;
+        var input = Regex.Match(Html, "<input[^>]*id=\"" + id + "\"[^>]*>").Value;
+        changes[Attr(input, "name")] = ticked ? Attr(input, "value") : null;
+        return this;
+    }
+
     public string OptionValue(string id, string text) =>
         Regex.Match(Select(NameOf(id)), "<option[^>]*value=\"([^\"]*)\"[^>]*>" + Regex.Escape(text) + "</option>").Groups[1].Value;
 
@@ -72,7 +81,14 @@ public sealed class AdminBrowser
         var fields = Fields();
         foreach (var change in changes)
         {
-            fields[change.Key] = change.Value;
+            if (change.Value == null)
+            {
+                fields.Remove(change.Key);
+            }
+            else
+            {
+                fields[change.Key] = change.Value;
+            }
         }
         changes.Clear();
         fields["__EVENTTARGET"] = eventTarget ?? "";
