@@ -65,7 +65,7 @@ public partial class Admin_AccountDetail : System.Web.UI.Page
             COLNAME = "";
             COLVALUE = "";
             UPDATEVALUE = "EmailId='" + SqlText(txt_emailid.Text) + "',FName='" + SqlText(txt_firstname.Text) + "',LName='" + SqlText(txt_lastname.Text) + "',MobileNo='" + SqlText(txt_mobileno.Text) + "'";
-            CONDITION = "EmailId='" + SqlText(txt_emailid.Text) + "'";
+            CONDITION = "EmailId='" + SqlText(Session["admin"].ToString()) + "'";
             Hashtable ht = new Hashtable();
             ht.Add("OPTYPE", OPTYPE);
             ht.Add("TABLENAME", TABLENAME);
@@ -77,6 +77,7 @@ public partial class Admin_AccountDetail : System.Web.UI.Page
             if (flag > 0)
             {
                 lbl_msg.Text = "Updated Successfully";
+                Session["admin"] = txt_emailid.Text;
                 btn_edit.Visible = true;
                 btn_update.Visible = false;
                 btn_cancel.Visible = false;

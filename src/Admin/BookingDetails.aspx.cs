@@ -88,7 +88,7 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
             lbl_droptime.Text = dt.Rows[0]["DropoffTime"].ToString();
             lbl_pick_state.Text = dt.Rows[0]["PickUpStateName"].ToString();
             lbl_pick_city.Text = dt.Rows[0]["PickUpCityName"].ToString();
-            lbl_drop_state.Text = dt.Rows[0]["DropCityName"].ToString();
+            lbl_drop_state.Text = dt.Rows[0]["DropStateName"].ToString();
             lbl_drop_city.Text = dt.Rows[0]["DropCityName"].ToString();
             lbl_car_platno.Text = dt.Rows[0]["PlateNumber"].ToString();
             lbl_car_model.Text = dt.Rows[0]["ModelName"].ToString();
@@ -314,6 +314,8 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
                 link_Save_status.Visible = false;
                 chk_picked.Visible = false;
                 chk_returned.Visible = false;
+                chk_picked.Checked = false;
+                chk_returned.Checked = false;
             }
             else
             {

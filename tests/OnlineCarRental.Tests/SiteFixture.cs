@@ -87,6 +87,19 @@ public sealed class SiteFixture : IDisposable
         return names;
     }
 
+    // A booking by a new customer of a new car (rent 1500 a day), paid in full; returns the car's names and the booking id.
+    public Dictionary<string, string> AddBooking(int status, string pickupDate = "01-12-2026", string dropDate = "03-12-2026", int paid = 4500)
+    {
+        var names = AddCar(AdminBrowser.Unique("BK"));
+        names["Booking"] = Scalar("insert into tblCustomer (FName, LName, EmailId, Address, MobileNo, fkCityId) select 'Ravi', @p0, 'ravi@example.com',"
+            + " '12 Beach Road', '9000000000', pkCityId from tblCity where CityName=@p1; insert into tblBooking (fkCustomerId, fkCarId, BookingDate,"
+            + " PickupDate, DropDate, PickupTime, DropoffTime, fkPickUpCityId, fkDropCityId, Status, TotalRent) select last_insert_id(), pkCarId, @p2, @p2,"
+            + " @p3, '10:00', '18:00', fkCityId, fkCityId, @p4, @p5 from tblCar where PlateNumber=@p0; set @booking = last_insert_id();"
+            + " insert into tblTransaction (fkBookingId, TotalINR, TransactionStatus) values (@booking, @p5, 'Success'); select @booking",
+            names["Plate"], names["City"], pickupDate, dropDate, status, paid);
+        return names;
+    }
+
     public void Dispose()
     {
         site?.Kill(true);
