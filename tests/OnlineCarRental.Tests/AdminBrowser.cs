@@ -94,7 +94,7 @@ public sealed class AdminBrowser
         fields["__EVENTTARGET"] = eventTarget ?? "";
         if (button != null)
         {
-            fields[button] = Attr(Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(button) + "\"[^>]*>").Value, "value");
+            fields[button] = Attr(Input(button), "value");
         }
         var form = Regex.Match(Html, "<form[^>]*>").Value;
         var request = new HttpRequestMessage(HttpMethod.Post, new Uri(Url, WebUtility.HtmlDecode(Attr(form, "action"))));
@@ -142,6 +142,8 @@ public sealed class AdminBrowser
         return fields;
     }
 
+    private string Input(string name) => Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>").Value;
+
     private string Select(string name) => Regex.Match(Html, "<select[^>]*name=\"" + Regex.Escape(name) + "\".*?</select>", RegexOptions.Singleline).Value;
 
     private static string Attr(string tag, string attribute) => Regex.Match(tag, "\\b" + attribute + "=\"([^\"]*)\"").Groups[1].Value;
@@ -160,7 +162,7 @@ public sealed class AdminBrowser
 
     // The value of the text box whose id ends with the given id.
     public string Value(string id) =>
-        WebUtility.HtmlDecode(Attr(Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(NameOf(id)) + "\"[^>]*>").Value, "value"));
+        WebUtility.HtmlDecode(Attr(Input(NameOf(id)), "value"));
 
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N")[..8];
 
