@@ -36,7 +36,7 @@
                         <asp:ImageField DataImageUrlField="ImageUrl" HeaderText="Picture" ControlStyle-Width="120px" />
                         <asp:BoundField DataField="Features" HeaderText="Features" HtmlEncode="false" />
                         <asp:TemplateField>
-                            <ItemTemplate><asp:Button ID="btn_edit" runat="server" CausesValidation="false" CommandArgument='<%# Container.DataItemIndex %>' /></ItemTemplate>
+                            <ItemTemplate><asp:Button ID="btn_edit" runat="server" Text="Edit" CommandName="e" CausesValidation="false" CommandArgument='<%# Container.DataItemIndex %>' /></ItemTemplate>
                         </asp:TemplateField>
                     </Columns>
                 </asp:GridView>

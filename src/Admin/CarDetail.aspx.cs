@@ -247,6 +247,7 @@ public partial class Admin_CarDetail : System.Web.UI.Page
                                             }
                                         }
 
+                                        lbl_msg.Text = "";
                                         lbl_msg1.Text = "Updated Successfully";
                                         fillGrid("0");
                                         Panel1.Visible = true;

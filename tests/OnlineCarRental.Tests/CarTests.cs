@@ -41,15 +41,16 @@ public class CarTests(SiteFixture site)
         await browser.Set("txt_search", plate).Click("btn_search");
         Assert.Equal("Found 1 records", browser.Text("lbl_search"));
         Assert.Contains(names["Model"], browser.Text("grd_car"));
-        await browser.Click("btn_refresh");
-        Assert.Contains(names["Plate"], browser.Html);
 
         await browser.ClickInRow(plate, "btn_edit");
         Assert.Equal(plate, browser.Value("txt_platenumber"));
-        await browser.Set("txt_rent", "1750").Tick(feature, false).Attach("img_uploader", plate + "b.jpg", Picture).Click("btn_save");
+        await browser.Set("txt_rent", "1750").Tick(names["Feature"], false).Attach("img_uploader", plate + "b.jpg", Picture).Click("btn_save");
         Assert.Equal("Updated Successfully", browser.Text("lbl_msg1"));
+        Assert.DoesNotContain("Please select feature", browser.Html);
         Assert.Equal("1750", site.Scalar("select Rent from tblCar where PlateNumber=@p0", plate));
         Assert.Equal("1", FeatureCount(plate));
+        await browser.Click("btn_refresh");
+        Assert.Contains(names["Plate"], browser.Html);
     }
 
     [Theory]
