@@ -11,6 +11,9 @@ public class BusinessLayer
 {
     private static readonly string connectionString = ConfigurationManager.ConnectionStrings["OnlineCarRental"].ConnectionString;
 
+    // Id of the last row this instance inserted, by table, for getIdent.
+    private readonly Hashtable idents = new Hashtable();
+
     private const string CarColumns = "select c.pkCarId, c.PlateNumber, c.FuelType, c.Color, c.Rent, c.KilometerDone, c.MileageCity, c.MileageHighway, c.FuelTankCapacity, c.ImageUrl, c.fkCityId, c.fkModelId, c.fkCarTypeId, m.ModelName, t.CarType, ci.CityName,"
         + " (select group_concat(f.Feature order by f.Feature separator '<br/>') from tblCarFeatureDetail d join tblFeature f on f.pkFeatureId=d.fkFeatureId where d.fkCarId=c.pkCarId) as Features";
     private const string CarFrom = " from tblCar c join tblCarModel m on m.pkModelId=c.fkModelId join tblCarType t on t.pkCarTypeId=c.fkCarTypeId join tblCity ci on ci.pkCityId=c.fkCityId";
@@ -81,7 +84,12 @@ public class BusinessLayer
         using (MySqlCommand cmd = new MySqlCommand(sql, con))
         {
             con.Open();
-            return cmd.ExecuteNonQuery();
+            int rows = cmd.ExecuteNonQuery();
+            if (ht["OPTYPE"].ToString() == "I")
+            {
+                idents[ht["TABLENAME"].ToString()] = cmd.LastInsertedId;
+            }
+            return rows;
         }
     }
 
@@ -214,6 +222,10 @@ public class BusinessLayer
 
     public string getIdent(string table)
     {
+        if (idents.ContainsKey(table))
+        {
+            return idents[table].ToString();
+        }
         return getValue("select auto_increment - 1 from information_schema.tables where table_schema=database() and table_name=@table", param("@table", table));
     }
 

@@ -19,6 +19,7 @@ public partial class Admin_AccountDetail : System.Web.UI.Page
             txt_firstname.Enabled = false;
             txt_lastname.Enabled = false;
             txt_mobileno.Enabled = false;
+            btn_edit.Visible = true;
             btn_update.Visible = false;
             btn_cancel.Visible = false;
             if (!IsPostBack)

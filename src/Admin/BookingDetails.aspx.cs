@@ -173,6 +173,11 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
     }
     protected void link_ddate_save_Click(object sender, EventArgs e)
     {
+        if (lbl_updated_rent.Text == "")
+        {
+            lbl_error.Text = "invalid";
+            return;
+        }
         string bookid = lbl_bookingid.Text;
         string opType = "U";
         string TABLENAME = "tblBooking";
@@ -218,12 +223,13 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
     protected void txt_update_date_TextChanged(object sender, EventArgs e)
     {
         DateTime pickdate = DateTime.ParseExact(lbl_pickdate.Text, "dd-MM-yyyy", null);
-        DateTime updatedate = DateTime.ParseExact(txt_update_date.Text, "dd-MM-yyyy", null);
+        DateTime updatedate;
+        bool isdate = DateTime.TryParseExact(txt_update_date.Text, "dd-MM-yyyy", null, System.Globalization.DateTimeStyles.None, out updatedate);
         DateTime dropdate = DateTime.ParseExact(lbl_dropdate.Text, "dd-MM-yyyy", null);
         TimeSpan difference = updatedate.Subtract(pickdate);
         int Days = (int)difference.TotalDays + 1;
         string newrent = Convert.ToString(Days * Convert.ToDouble(hdf_rent.Value));
-        if (updatedate > dropdate)
+        if (isdate && updatedate > dropdate)
         {
             double ch = Convert.ToDouble(newrent) - Convert.ToDouble(lbl_total_inr.Text);
             lbl_updated_rent.Text = newrent;
@@ -232,6 +238,8 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
         else
         {
             lbl_error.Text = "invalid";
+            lbl_updated_rent.Text = "";
+            lbl_charge.Text = "";
         }
     }
     protected void link_update_status_Click(object sender, EventArgs e)

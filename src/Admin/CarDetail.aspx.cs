@@ -115,7 +115,6 @@ public partial class Admin_CarDetail : System.Web.UI.Page
                         var result = extensions.Contains(extension);
                         if (result == true)
                         {
-                            img_uploader.SaveAs(Server.MapPath("../images/car/") + filename);
                             string url = @"~/images/car/" + filename;
                             if (hfOpType.Value.Equals("I"))
                             {
@@ -127,6 +126,7 @@ public partial class Admin_CarDetail : System.Web.UI.Page
                                 }
                                 else
                                 {
+                                    img_uploader.SaveAs(Server.MapPath("../images/car/") + filename);
                                     string opType = "I";
                                     string tableName = "tblCar";
                                     string colName = @"PlateNumber,FuelType,Color,Rent,KilometerDone,MileageCity,MileageHighway,FuelTankCapacity,ImageUrl,fkCityId,fkModelId,fkCarTypeID";
@@ -192,19 +192,20 @@ public partial class Admin_CarDetail : System.Web.UI.Page
                             }
                             else if (hfOpType.Value.Equals("U"))
                             {
-                                if (bl.checkduplicate("tblCar", "PlateNumber='" + SqlText(txt_platenumber.Text) + "' and pkCarId!='" + SqlText(hfPkId.Value) + "'") == true)
+                                if (bl.checkduplicate("tblCar", "PlateNumber='" + SqlText(txt_platenumber.Text) + "' and pkCarId!='" + SqlId(hfPkId.Value) + "'") == true)
                                 {
                                     lbl_msg.Text = "Car already exists";
                                     break;
                                 }
                                 else
                                 {
+                                    img_uploader.SaveAs(Server.MapPath("../images/car/") + filename);
                                     string opType = "U";
                                     string tableName = "tblCar";
                                     string colName = "";
                                     string colValue = "";
                                     string updatevalue = "PlateNumber='" + SqlText(txt_platenumber.Text) + "',Color='" + SqlText(txt_color.Text) + "',FuelType='" + SqlText(rbtnlist_fuel.SelectedValue) + "',MileageCity='" + SqlText(txt_mlg_city.Text) + "',MileageHighway='" + SqlText(txt_mlg_highway.Text) + "',KilometerDone='" + SqlText(txt_kmdone.Text) + "',FuelTankCapacity='" + SqlText(txt_fuelcapacity.Text) + "',Rent='" + SqlText(txt_rent.Text) + "',ImageUrl='" + SqlText(url) + "',fkModelId='" + SqlText(ddl_model.SelectedValue) + "',fkCarTypeId='" + SqlText(ddl_cartype.SelectedValue) + "',fkCityId='" + SqlText(ddl_city.SelectedValue) + "'";
-                                    string condition = "pkCarId='" + SqlText(hfPkId.Value) + "'";
+                                    string condition = "pkCarId='" + SqlId(hfPkId.Value) + "'";
 
                                     Hashtable htForm = new Hashtable();
                                     htForm.Add("OPTYPE", opType);
@@ -532,5 +533,10 @@ public partial class Admin_CarDetail : System.Web.UI.Page
     private static string SqlText(string value)
     {
         return value == null ? "" : value.Replace("'", "''");
+    }
+    private static string SqlId(string value)
+    {
+        long id;
+        return long.TryParse(value, out id) ? id.ToString() : "0";
     }
 }

@@ -92,7 +92,7 @@ public partial class Admin_CarTypes : System.Web.UI.Page
         }
         else if (hfOpType.Value.Equals("U"))//update
         {
-            if (bl.checkduplicate("tblCarType", "CarType='" + SqlText(txt_cartype.Text) + "' and pkCarTypeId!=" + hfPkId.Value))
+            if (bl.checkduplicate("tblCarType", "CarType='" + SqlText(txt_cartype.Text) + "' and pkCarTypeId!=" + SqlId(hfPkId.Value)))
             {
                 lbl_msg.Text = "CarType already exists";
                 return;
@@ -103,7 +103,7 @@ public partial class Admin_CarTypes : System.Web.UI.Page
             string COLNAME = "";
             string COLVALUE = "";
             string UPDATEVALUE = "CarType='" + SqlText(txt_cartype.Text) + "'";
-            string CONDITION = "pkCarTypeId=" + hfPkId.Value;
+            string CONDITION = "pkCarTypeId=" + SqlId(hfPkId.Value);
             Hashtable htForInsert = new Hashtable();
             htForInsert.Add("OPTYPE", opType);
             htForInsert.Add("TABLENAME", TABLENAME);
@@ -130,6 +130,12 @@ public partial class Admin_CarTypes : System.Web.UI.Page
     private static string SqlText(string value)
     {
         return (value ?? "").Replace("'", "''");
+    }
+
+    private static string SqlId(string value)
+    {
+        long id;
+        return long.TryParse(value, out id) ? id.ToString() : "0";
     }
 
     protected void btn_new_Click(object sender, EventArgs e)

@@ -103,7 +103,7 @@ public partial class Admin_City : System.Web.UI.Page
         }
         else if (hfOpState.Value.Equals("U"))
         {
-            if (bl.checkduplicate("tblCity", "CityName='" + cityName + "' and fkStateId=" + ddl_state.SelectedValue + " and pkCityId!=" + hfPkId.Value))
+            if (bl.checkduplicate("tblCity", "CityName='" + cityName + "' and fkStateId=" + ddl_state.SelectedValue + " and pkCityId!=" + SqlId(hfPkId.Value)))
             {
                 lbl_msg.Text = "State already exists";
                 return;
@@ -113,7 +113,7 @@ public partial class Admin_City : System.Web.UI.Page
             String MyColName = "";
             String MyColValue = "";
             String UpdateValue = "CityName='" + cityName + "',fkStateId=" + ddl_state.SelectedValue;
-            String Condition = "pkCityId=" + hfPkId.Value;
+            String Condition = "pkCityId=" + SqlId(hfPkId.Value);
             Hashtable MyTable1 = new Hashtable();
             MyTable1.Add("OPTYPE", OpType);
             MyTable1.Add("TABLENAME", MyTable);
@@ -135,6 +135,12 @@ public partial class Admin_City : System.Web.UI.Page
                 lbl_msg1.Text = "Error in Saving Data";
             }
         }
+    }
+
+    private static string SqlId(string value)
+    {
+        long id;
+        return long.TryParse(value, out id) ? id.ToString() : "0";
     }
 
     //function for fill dropdownlist

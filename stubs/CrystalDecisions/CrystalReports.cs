@@ -10,7 +10,7 @@ using System.Web.UI;
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
-    public class ReportDocument
+    public class ReportDocument : IDisposable
     {
         internal DataTable Data { get; private set; }
 
@@ -25,6 +25,17 @@ namespace CrystalDecisions.CrystalReports.Engine
         public void SetDataSource(DataTable dataTable)
         {
             Data = dataTable;
+        }
+
+        // Lets go of the report's data once the page is done with it.
+        public void Close()
+        {
+            Data = null;
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
     }
 }

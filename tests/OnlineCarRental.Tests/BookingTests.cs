@@ -62,7 +62,13 @@ public class BookingTests(SiteFixture site)
         var booking = site.AddBooking(3);
         var browser = await View(booking);
         await browser.Raise("link_update_ddate");
+        await browser.Set("txt_update_date", "05-12-2026").Raise("txt_update_date");
+        Assert.Equal("7500", browser.Text("lbl_updated_rent"));
         await browser.Set("txt_update_date", "02-12-2026").Raise("txt_update_date");
+        Assert.Equal("invalid", browser.Text("lbl_error"));
+        await browser.Raise("link_ddate_save");
+        Assert.Equal("03-12-2026", Booking("DropDate", booking));
+        await browser.Set("txt_update_date", "2026-12-05").Raise("txt_update_date");
         Assert.Equal("invalid", browser.Text("lbl_error"));
 
         await browser.Set("txt_update_date", "05-12-2026").Raise("txt_update_date");
@@ -114,6 +120,12 @@ public class AccountTests(SiteFixture site)
         await browser.Open("AccountDetail.aspx");
         Assert.Equal(newEmail, browser.Value("txt_emailid"));
         Assert.Equal("Iyer", browser.Value("txt_lastname"));
+
+        await browser.Click("btn_edit");
+        site.Scalar("update tblAdmin set EmailId=@p0 where EmailId=@p1", email, newEmail);
+        await browser.Click("btn_update");
+        Assert.Equal("Error in Saving Data", browser.Text("lbl_msg"));
+        Assert.Equal("Edit", browser.Value("btn_edit"));
     }
 
     [Fact]

@@ -66,10 +66,11 @@ public class CarTests(SiteFixture site)
         browser.Tick(names["Feature"], withFeature);
         if (fileName != null)
         {
-            browser.Attach("img_uploader", fileName, Picture);
+            browser.Attach("img_uploader", plate + fileName, Picture);
         }
         await browser.Click("btn_save");
         Assert.Equal(message, browser.Text("lbl_msg"));
+        Assert.False(File.Exists(Path.Combine(site.Root, "src/images/car", plate + fileName)));
         Assert.Equal(existingPlate ? "1" : "0", site.Scalar("select count(*) from tblCar where PlateNumber=@p0", plate));
     }
 

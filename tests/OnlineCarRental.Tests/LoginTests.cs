@@ -26,6 +26,8 @@ public class LoginTests(SiteFixture site)
         var browser = new AdminBrowser();
         await browser.Open("http://127.0.0.1:8080/Admin/State.aspx");
         Assert.EndsWith("/Admin/AdminLogin.aspx", browser.Url.AbsolutePath);
+        await browser.Open("Bill.aspx?id=" + site.AddBooking(1)["Booking"]);
+        Assert.EndsWith("/Admin/AdminLogin.aspx", browser.Url.AbsolutePath);
     }
 
     [Fact]
