@@ -350,25 +350,25 @@ public partial class Admin_CarDetail : System.Web.UI.Page
                 {
                     flag = 1;
                     string ctId = grd_car.DataKeys[dr.RowIndex].Values[0].ToString();
-                    string modelId = grd_car.DataKeys[dr.RowIndex].Values[1].ToString();
-                    string cityId = grd_car.DataKeys[dr.RowIndex].Values[2].ToString();
+                    string cityId = grd_car.DataKeys[dr.RowIndex].Values[1].ToString();
+                    string modelId = grd_car.DataKeys[dr.RowIndex].Values[2].ToString();
                     string cartypeId = grd_car.DataKeys[dr.RowIndex].Values[3].ToString();
 
-                    string mnNo = bl.checkStatedependency("tblCity", "pkCityId", modelId);
-                    string total = bl.checkStatedependency("tblCarModel", "pkModelId", cityId);
-                    string value = bl.checkStatedependency("tblCarType", "pkCarTypeId", cartypeId);
+                    string cityCount = bl.checkStatedependency("tblCity", "pkCityId", cityId);
+                    string modelCount = bl.checkStatedependency("tblCarModel", "pkModelId", modelId);
+                    string cartypeCount = bl.checkStatedependency("tblCarType", "pkCarTypeId", cartypeId);
 
-                    if (mnNo == "0")
+                    if (cityCount == "0")
                     {
                         flag = 3;
                         lbl_msg1.Text = "Dependency can not undo ";
                     }
-                    else if (total == "0")
+                    else if (modelCount == "0")
                     {
                         flag = 3;
                         lbl_msg1.Text = "Dependency can not undo ";
                     }
-                    else if (value == "0")
+                    else if (cartypeCount == "0")
                     {
                         flag = 3;
                         lbl_msg1.Text = "Dependency can not undo ";
