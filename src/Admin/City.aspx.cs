@@ -222,11 +222,11 @@ public partial class Admin_City : System.Web.UI.Page
                 if (chk.Checked)
                 {
                     j = 1;
-                    String pk_ID = grd_city.DataKeys[gr.RowIndex].Values[1].ToString();
-                    String pk_Id = bl.CarCount(pk_ID);
-                    if (pk_Id == "0")
+                    String cityId = grd_city.DataKeys[gr.RowIndex].Values[1].ToString();
+                    String carCount = bl.CarCount(cityId);
+                    if (carCount == "0")
                     {
-                        deleteData(pk_ID, "1");
+                        deleteData(cityId, "1");
                     }
                     else
                     {
@@ -258,17 +258,17 @@ public partial class Admin_City : System.Web.UI.Page
                 if (chk.Checked)
                 {
                     j = 1;
-                    String pk_ID = grd_city.DataKeys[gr.RowIndex].Values[1].ToString();
-                    String pk_ID1 = grd_city.DataKeys[gr.RowIndex].Values[0].ToString();
-                    String pk_Id = bl.checkStatedependency("tblState", "pkStateId", pk_ID1);
-                    if (pk_Id == "0")
+                    String cityId = grd_city.DataKeys[gr.RowIndex].Values[1].ToString();
+                    String stateId = grd_city.DataKeys[gr.RowIndex].Values[0].ToString();
+                    String stateCount = bl.checkStatedependency("tblState", "pkStateId", stateId);
+                    if (stateCount == "0")
                     {
                         j = 3;
                         lbl_msg1.Text = "state is deleted can not undo city";
                     }
                     else
                     {
-                        deleteData(pk_ID, "0");
+                        deleteData(cityId, "0");
                     }
 
                 }
