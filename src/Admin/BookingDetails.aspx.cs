@@ -59,7 +59,6 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
             panel_detail.Visible = true;
             int index = Convert.ToInt32(e.CommandArgument.ToString());
             string pkBookingId = grd_bookingdetails.DataKeys[index].Values[0].ToString();
-            string pkStatus = grd_bookingdetails.DataKeys[index].Values[1].ToString();
             fillForm(pkBookingId);
 
         }
@@ -231,9 +230,9 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
         string newrent = Convert.ToString(Days * Convert.ToDouble(hdf_rent.Value));
         if (isdate && updatedate > dropdate)
         {
-            double ch = Convert.ToDouble(newrent) - Convert.ToDouble(lbl_total_inr.Text);
+            double charge = Convert.ToDouble(newrent) - Convert.ToDouble(lbl_total_inr.Text);
             lbl_updated_rent.Text = newrent;
-            lbl_charge.Text = ch.ToString();
+            lbl_charge.Text = charge.ToString();
         }
         else
         {
@@ -372,7 +371,7 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
     }
     protected void btn_search_Click(object sender, EventArgs e)
     {
-        searchcbooking();
+        searchbooking();
     }
      
     protected void btn_refresh_Click(object sender, EventArgs e)
@@ -382,7 +381,7 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
         txt_search.Text = "";
         lbl_search.Text = "";
     }
-    public void searchcbooking()
+    public void searchbooking()
     {
         string SearchTerm = txt_search.Text;
         grd_bookingdetails.DataSource = bl.SearchBooking(SearchTerm);
@@ -425,7 +424,7 @@ public partial class Admin_BookingDetails : System.Web.UI.Page
     }
     protected void btn_bill_Click(object sender, EventArgs e)
     {
-        string id = lbl_bookingid.Text.ToString();
+        string id = lbl_bookingid.Text;
         
         Response.Redirect("../Admin/Bill.aspx?id=" + id);
     }
