@@ -55,7 +55,7 @@ public partial class Admin_CarFeatures : System.Web.UI.Page
     }
     private static string SqlText(string value)
     {
-        return value == null ? value : value.Replace("'", "''");
+        return value == null ? "" : value.Replace("'", "''");
     }
     private static string SqlId(string value)
     {

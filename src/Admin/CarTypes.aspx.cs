@@ -214,7 +214,7 @@ public partial class Admin_CarTypes : System.Web.UI.Page
         htForDelete["COLNAME"] = "";
         htForDelete["COLVALUE"] = "";
         htForDelete["CONDITION"] = "pkCarTypeId=" + ctypeId;
-        htForDelete["UPDATEVALUE"] = "IsDeleted=" + status + "";
+        htForDelete["UPDATEVALUE"] = "IsDeleted=" + status;
         int i = bl.MultiOperation(htForDelete);
         return i;
 
